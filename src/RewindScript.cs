@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+class PointInTime : PointsinTime
+{
+    public PointInTime(Vector3 _position, Quaternion _rotation, Vector3 _velocity, Vector3 _aVel) : base(_position, _rotation, _velocity, _aVel) { }
+}
+
+public class PointsinTime
+{
+    public Vector3 position;
+    public Quaternion rotation;
+    public Vector3 velocity;
+    public Vector3 aVel;
+
+    public PointsinTime(Vector3 _position, Quaternion _rotation, Vector3 _velocity, Vector3 _aVel)
+    {
+        this.position = _position;
+        this.rotation = _rotation;
+        this.velocity = _velocity;
+        this.aVel = _aVel;
+    }
+}
+
+/// <summary>
+/// Records an object's rigidbody state each physics step, then plays it back in reverse.
+/// </summary>
+public class RewindScript : MonoBehaviour
+{
+    /// <summary>
+    /// Not read in the shown code; recording length has no cap.
+    /// </summary>
+    public float recordTime = 5f;
+
+    List<PointsinTime> pointsinTime;
+
+    bool recording = false, isRewinding = false;
+
+    Rigidbody rwndObj;
+    Transform cam;
+    EventTrigger eventManager;
+    public Animator anim;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        pointsinTime = new List<PointsinTime>();
+        cam = GameObject.Find("Main Camera").transform;
+        eventManager = GetComponent<EventTrigger>();
+    }
+
+    void getRB()
+    {
+        RaycastHit rayhit;
+        Physics.Raycast(cam.position, cam.forward, out rayhit);
+
+        if(rayhit.rigidbody != null)
+        {
+            rwndObj = rayhit.rigidbody;
+            recording = true;
+            anim.Play("Recoil");
+            eventManager.OnRecord();
+            Debug.Log(rayhit.transform.name);
+        }
+        else
+        {
+            eventManager.OnMiss();
+            rwndObj = null;
+        }
+    }
+
+    void Update()
+    {
+        if (Input.GetButtonDown("Fire1"))
+        {
+
+            // First shot records; a second shot while recording starts the rewind; any shot during
+            // a rewind is a miss.
+            if (recording && !isRewinding)
+            {
+                recording = false;
+                eventManager.OnRewind();
+                StartRewind();
+
+            }
+            else
+            {
+                if (!isRewinding && !recording)
+                {
+                    getRB();
+                    // Cleared after getRB, so stale points never mix with a new recording.
+                    pointsinTime.Clear();
+                }
+                else
+                {
+                    eventManager.OnMiss();
+                }
+            }
+
+        }
+
+        if (Input.GetButtonDown("Fire2"))
+        {
+            if (rwndObj != null)
+            {
+                recording = false;
+                pointsinTime.Clear();
+                StopRewind();
+            }
+        }
+
+        Debug.DrawRay(cam.position, cam.forward * 10, Color.green);
+    }
+
+    void FixedUpdate()
+    {
+        if (recording)
+        {
+            // Newest state goes at index 0, so playback reading index 0 runs backwards in time.
+            // Insert at the front costs time proportional to the list length.
+            pointsinTime.Insert(0, new PointsinTime(rwndObj.transform.position, rwndObj.transform.rotation, rwndObj.velocity, rwndObj.angularVelocity));
+        }
+
+        if (isRewinding)
+        {
+            Rewind();
+        }
+    }
+
+    void Rewind()
+    {
+        if (pointsinTime.Count > 0)
+        {
+
+            PointsinTime point = pointsinTime[0];
+            rwndObj.transform.position = point.position;
+            rwndObj.transform.rotation = point.rotation;
+            // Restoring velocities too lets the object carry on with its recorded motion when
+            // playback ends.
+            rwndObj.velocity = point.velocity;
+            rwndObj.angularVelocity = point.aVel;
+            pointsinTime.RemoveAt(0);
+        }
+        else
+        {
+            // An empty list ends the rewind and drops the target.
+            StopRewind();
+        }
+    }
+
+    void StartRewind()
+    {
+        anim.Play("Recoil");
+        isRewinding = true;
+    }
+
+    void StopRewind()
+    {
+        isRewinding = false;
+        rwndObj = null;
+    }
+}
