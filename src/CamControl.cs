@@ -18,6 +18,9 @@ public class CamControl : MonoBehaviour
         Cursor.visible = false;
         pitch = cam.eulerAngles.x;
         yaw = transform.eulerAngles.y;
+        // Carries on from the current view; eulerAngles run from 0 to 360, the clamp from -90 to 90.
+        xRotate = yaw;
+        yRotate = pitch > 180 ? pitch - 360 : pitch;
     }
 
     // Update is called once per frame
