@@ -35,7 +35,7 @@ namespace UnityEngine
         internal static List<GameObject> all = new List<GameObject>();
         internal List<Component> components = new List<Component>();
         public Transform transform;
-        public bool activeSelf = true;
+        public bool activeSelf { get; private set; } = true;
 
         public GameObject(string name)
         {
