@@ -48,10 +48,10 @@ namespace UnityEngine
             foreach (BoxCollider box in GameObject.Active<BoxCollider>())
             {
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
-                Vector3 normal = Vector3.zero;
+                Vector3 normal = Vector3.zero, centre = box.transform.position;
                 for (int i = 0; i < 3; i++)
                 {
-                    float o = origin[i] - box.transform.position[i], h = box.size[i] / 2;
+                    float o = origin[i] - centre[i], h = box.size[i] / 2;
                     if (d[i] == 0)
                     {
                         far = System.MathF.Abs(o) > h ? -1 : far;
