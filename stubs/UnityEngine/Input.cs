@@ -20,7 +20,7 @@ namespace UnityEngine
         public static readonly HashSet<string> down = new HashSet<string>();
 
         public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
-        public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
     }

@@ -57,10 +57,10 @@ namespace UnityEngine
                         far = System.MathF.Abs(o) > h ? -1 : far;
                         continue;
                     }
-                    float t1 = (-h - o) / d[i], t2 = (h - o) / d[i];
-                    if (System.MathF.Min(t1, t2) > near)
+                    float t1 = (-h - o) / d[i], t2 = (h - o) / d[i], entry = System.MathF.Min(t1, t2);
+                    if (entry > near)
                     {
-                        near = System.MathF.Min(t1, t2);
+                        near = entry;
                         normal = axes[i] * (d[i] > 0 ? -1 : 1);
                     }
                     far = System.MathF.Min(far, System.MathF.Max(t1, t2));
