@@ -55,6 +55,11 @@ public class EventTrigger : MonoBehaviour {
         isRecord = false;
     }
 
+    public void OnRewindEnd()
+    {
+        isRewind = false;
+    }
+
     void Update() {
 
         // Spins the battery at 180 degrees per second; pitch grows without bound, and Euler angles

@@ -44,9 +44,7 @@ public class Inventory : MonoBehaviour
 
         if (deactivate && pitch <= 70)
         {
-            // Steps by fixedDeltaTime inside Update, so the flip speed is 360 degrees per physics
-            // step length per frame, not per second.
-            pitch += 360 * Time.fixedDeltaTime;
+            pitch += 360 * Time.deltaTime;
             activeGun.transform.localEulerAngles = new Vector3(pitch, activeGun.transform.localEulerAngles.y, activeGun.transform.localEulerAngles.z);
         }
 
@@ -62,7 +60,7 @@ public class Inventory : MonoBehaviour
         if (pitch >= 0 && activate)
         {
             activeGun.SetActive(true);
-            pitch -= 360 * Time.fixedDeltaTime;
+            pitch -= 360 * Time.deltaTime;
             activeGun.transform.localEulerAngles = new Vector3(pitch, activeGun.transform.localEulerAngles.y, activeGun.transform.localEulerAngles.z);
         }
 

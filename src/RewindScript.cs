@@ -144,6 +144,7 @@ public class RewindScript : MonoBehaviour
         else
         {
             // An empty list ends the rewind and drops the target.
+            eventManager.OnRewindEnd();
             StopRewind();
         }
     }
