@@ -1,19 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-class PointInTime : PointsinTime
-{
-    public PointInTime(Vector3 _position, Quaternion _rotation, Vector3 _velocity, Vector3 _aVel) : base(_position, _rotation, _velocity, _aVel) { }
-}
-
-public class PointsinTime
+public class PointInTime
 {
     public Vector3 position;
     public Quaternion rotation;
     public Vector3 velocity;
     public Vector3 aVel;
 
-    public PointsinTime(Vector3 _position, Quaternion _rotation, Vector3 _velocity, Vector3 _aVel)
+    public PointInTime(Vector3 _position, Quaternion _rotation, Vector3 _velocity, Vector3 _aVel)
     {
         this.position = _position;
         this.rotation = _rotation;
@@ -32,7 +27,7 @@ public class RewindScript : MonoBehaviour
     /// </summary>
     public float recordTime = 5f;
 
-    List<PointsinTime> pointsinTime;
+    List<PointInTime> pointsInTime;
 
     bool recording = false, isRewinding = false;
 
@@ -44,7 +39,7 @@ public class RewindScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        pointsinTime = new List<PointsinTime>();
+        pointsInTime = new List<PointInTime>();
         cam = GameObject.Find("Main Camera").transform;
         eventManager = GetComponent<EventTrigger>();
     }
@@ -89,7 +84,7 @@ public class RewindScript : MonoBehaviour
                 {
                     getRB();
                     // Cleared after getRB, so stale points never mix with a new recording.
-                    pointsinTime.Clear();
+                    pointsInTime.Clear();
                 }
                 else
                 {
@@ -104,7 +99,7 @@ public class RewindScript : MonoBehaviour
             if (rwndObj != null)
             {
                 recording = false;
-                pointsinTime.Clear();
+                pointsInTime.Clear();
                 StopRewind();
             }
         }
@@ -118,7 +113,7 @@ public class RewindScript : MonoBehaviour
         {
             // Newest state goes at index 0, so playback reading index 0 runs backwards in time.
             // Insert at the front costs time proportional to the list length.
-            pointsinTime.Insert(0, new PointsinTime(rwndObj.transform.position, rwndObj.transform.rotation, rwndObj.velocity, rwndObj.angularVelocity));
+            pointsInTime.Insert(0, new PointInTime(rwndObj.transform.position, rwndObj.transform.rotation, rwndObj.velocity, rwndObj.angularVelocity));
         }
 
         if (isRewinding)
@@ -129,17 +124,17 @@ public class RewindScript : MonoBehaviour
 
     void Rewind()
     {
-        if (pointsinTime.Count > 0)
+        if (pointsInTime.Count > 0)
         {
 
-            PointsinTime point = pointsinTime[0];
+            PointInTime point = pointsInTime[0];
             rwndObj.transform.position = point.position;
             rwndObj.transform.rotation = point.rotation;
             // Restoring velocities too lets the object carry on with its recorded motion when
             // playback ends.
             rwndObj.velocity = point.velocity;
             rwndObj.angularVelocity = point.aVel;
-            pointsinTime.RemoveAt(0);
+            pointsInTime.RemoveAt(0);
         }
         else
         {
