@@ -33,7 +33,7 @@ public class RewindScript : MonoBehaviour
 
     Rigidbody rwndObj;
     Transform cam;
-    EventTrigger eventManager;
+    EventTrigger eventTrigger;
     public Animator anim;
 
     // Start is called before the first frame update
@@ -41,7 +41,7 @@ public class RewindScript : MonoBehaviour
     {
         pointsInTime = new List<PointInTime>();
         cam = GameObject.Find("Main Camera").transform;
-        eventManager = GetComponent<EventTrigger>();
+        eventTrigger = GetComponent<EventTrigger>();
     }
 
     void getRB()
@@ -54,12 +54,12 @@ public class RewindScript : MonoBehaviour
             rwndObj = rayhit.rigidbody;
             recording = true;
             anim.Play("Recoil");
-            eventManager.OnRecord();
+            eventTrigger.OnRecord();
             Debug.Log(rayhit.transform.name);
         }
         else
         {
-            eventManager.OnMiss();
+            eventTrigger.OnMiss();
             rwndObj = null;
         }
     }
@@ -74,7 +74,7 @@ public class RewindScript : MonoBehaviour
             if (recording && !isRewinding)
             {
                 recording = false;
-                eventManager.OnRewind();
+                eventTrigger.OnRewind();
                 StartRewind();
 
             }
@@ -88,7 +88,7 @@ public class RewindScript : MonoBehaviour
                 }
                 else
                 {
-                    eventManager.OnMiss();
+                    eventTrigger.OnMiss();
                 }
             }
 
@@ -139,7 +139,7 @@ public class RewindScript : MonoBehaviour
         else
         {
             // An empty list ends the rewind and drops the target.
-            eventManager.OnRewindEnd();
+            eventTrigger.OnRewindEnd();
             StopRewind();
         }
     }

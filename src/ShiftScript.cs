@@ -11,7 +11,7 @@ public class ShiftScript : MonoBehaviour
     public GameObject camGive;
     private Vector3 originalP;
     private Quaternion originalR;
-    EventTrigger eventManager;
+    EventTrigger eventTrigger;
     public Animator anim;
     bool release = true;
 
@@ -19,7 +19,7 @@ public class ShiftScript : MonoBehaviour
     void Start()
     {
         cam = GameObject.Find("Main Camera").transform;
-        eventManager = GetComponent<EventTrigger>();
+        eventTrigger = GetComponent<EventTrigger>();
     }
 
     void getRB()
@@ -39,7 +39,7 @@ public class ShiftScript : MonoBehaviour
         }
         else
         {
-            eventManager.OnMiss();
+            eventTrigger.OnMiss();
             rwndObj = null;
         }
     }

@@ -12,7 +12,7 @@ public class gravityGun : MonoBehaviour
     private Vector3 gravity;
     private Quaternion originalR;
     private Vector3 originalP;
-    EventTrigger eventManager;
+    EventTrigger eventTrigger;
     Transform Player;
 
     public Animator anim;
@@ -21,7 +21,7 @@ public class gravityGun : MonoBehaviour
     void Start()
     {
         cam = GameObject.Find("Main Camera").transform;
-        eventManager = GetComponent<EventTrigger>();
+        eventTrigger = GetComponent<EventTrigger>();
         gravity = Physics.gravity;
         gravity.x = 0;
         // Gravity starts straight down at 9.8, whatever the project setting holds.
@@ -42,7 +42,7 @@ public class gravityGun : MonoBehaviour
         }
         else
         {
-            eventManager.OnMiss();
+            eventTrigger.OnMiss();
             rwndObj = null;
         }
     }
