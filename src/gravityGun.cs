@@ -63,10 +63,6 @@ public class gravityGun : MonoBehaviour
 
             if (rayhit.transform != null)
             {
-                // Find reflection vector
-                Vector3 towards = rayhit.point - cam.position;
-                Vector3 reflection = Vector3.Reflect(Vector3.up, rayhit.normal);
-
                 // The surface normal times -9.8 pulls toward the hit surface, so shooting a wall
                 // makes it the floor.
                 gravity = rayhit.normal * -9.8f;
