@@ -23,7 +23,7 @@ public class PointInTime
 public class RewindScript : MonoBehaviour
 {
     /// <summary>
-    /// Not read in the shown code; recording length has no cap.
+    /// Not read; recording length has no cap.
     /// </summary>
     public float recordTime = 5f;
 
